@@ -1,13 +1,13 @@
 using UnityEngine;
 
-public class IXDEVEL_DirectionalArrow : MonoBehaviour
+public class IXDEVEL_ArrowDirection : MonoBehaviour
 {
-    [SerializeField] private Transform target;
+    public Transform lookAtGameObject;
 
     void Update()
     {
         // Flattens the target to the arrow's own height so it turns only around the vertical axis.
-        Vector3 targetVector = target.transform.position;
+        Vector3 targetVector = lookAtGameObject.transform.position;
         targetVector.y = this.transform.position.y;
         this.transform.LookAt(targetVector);
     }
