@@ -10,10 +10,6 @@ public class IXDEVEL_GUIManager : MonoBehaviour
     {
         // Leaves audio paused; only closing the tips panel unpauses it.
         InitializePanels();
-     
-        // Overrides the zero time scale set just before, so gameplay runs even while the tips
-        // panel is up.
-        Time.timeScale = 1f;
     }
     
     private void Update()
@@ -77,6 +73,6 @@ public class IXDEVEL_GUIManager : MonoBehaviour
         CallAndroidUtil.GetInstance.CallAndroid("chaping");
         IXDEVEL_SoundManager.PlaySound(IXDEVEL_SoundManager.NameOfSounds.Button);
        
-        SceneManager.LoadSceneAsync(string.Empty);
+        SceneManager.LoadSceneAsync("IXDEVEL_LevelSelection");
     }
 }

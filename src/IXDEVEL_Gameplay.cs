@@ -173,9 +173,7 @@ public class IXDEVEL_Gameplay : MonoBehaviour
 
     public void puaseButtonClicked()
     {
-        // Uses levelNumber, not currentLevel, so the frozen vehicle is only the active one when
-        // the two match.
-        CurrentLevelVehicle[levelNumber].GetComponent<Rigidbody>().isKinematic = true;
+        CurrentLevelVehicle[currentLevel].GetComponent<Rigidbody>().isKinematic = true;
         IXDEVEL_SoundManager.PlaySound(IXDEVEL_SoundManager.NameOfSounds.Button);
         GamePlayControls.SetActive(false);
         PuaseDailogue.SetActive(true);
@@ -193,7 +191,7 @@ public class IXDEVEL_Gameplay : MonoBehaviour
         GamePlayControls.SetActive(true);
         PuaseDailogue.SetActive(false);
         IXDEVEL_SoundManager.PlaySound(IXDEVEL_SoundManager.NameOfSounds.GamePlay2);
-        CurrentLevelVehicle[levelNumber].GetComponent<Rigidbody>().isKinematic = false;
+        CurrentLevelVehicle[currentLevel].GetComponent<Rigidbody>().isKinematic = false;
     }
 
     public void restart()
@@ -236,7 +234,7 @@ public class IXDEVEL_Gameplay : MonoBehaviour
         }
 
 
-        CurrentLevelVehicle[levelNumber].GetComponent<Rigidbody>().isKinematic = false;
+        CurrentLevelVehicle[currentLevel].GetComponent<Rigidbody>().isKinematic = false;
         IXDEVEL_SoundManager.PlaySound(IXDEVEL_SoundManager.NameOfSounds.GamePlay2);
     }
 
@@ -343,14 +341,14 @@ public class IXDEVEL_Gameplay : MonoBehaviour
     public void ChangeGameMode()
     {
         int testNo = PlayerPrefs.GetInt("TestNo", 0);
-        // The saved counter alternates the modes, starting with HidePassengers when TestNo is 0.
+        // The saved counter alternates the modes, starting with ShowPassengers when TestNo is 0.
         if (testNo % 2 == 0)
         {
-            StartCoroutine(HidePassengers());
+            StartCoroutine(ShowPassengers());
         }
         else if (testNo % 2 != 0)
         {
-            StartCoroutine(ShowPassengers());
+            StartCoroutine(HidePassengers());
         }
 
         testNo++;

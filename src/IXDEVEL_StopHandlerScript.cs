@@ -35,14 +35,11 @@ public class IXDEVEL_StopHandlerScript : MonoBehaviour
         // Start begins at the first stop unless HidePassengers or OutOfTheWashStation later set
         // currentIndex.
         currentIndex = 0;
+        currentLevel = PlayerPrefs.GetInt("CurrentLevelNumber");
         if (SequenceViseStops.Length != 0)
         {
             ActivateCurrentStop(currentIndex);
         }
-
-        // Set after the first ActivateCurrentStop, so that call indexes the arrow array with the
-        // inspector value of currentLevel.
-        currentLevel = PlayerPrefs.GetInt("CurrentLevelNumber");
     }
 
     // Update is called once per frame
