@@ -74,9 +74,6 @@ public static class Scenes
         GameObject places = Obj("Places", active: false);
 
         IXDEVEL_Gameplay gameplay = Obj("Gameplay").AddComponent<IXDEVEL_Gameplay>();
-        IXDEVEL_GUIManager gui = Obj("GUIManager").AddComponent<IXDEVEL_GUIManager>();
-        SetPrivate(gui, "tipsPanel", tips);
-        SetPrivate(gui, "pausePanel", pause);
         MapCanvasController map = Obj("MapCanvas").AddComponent<MapCanvasController>();
 
         GameObject[] cars = new GameObject[LevelCount];
@@ -355,6 +352,11 @@ public static class Scenes
         ground.layer = 8;
         Box(ground, new Vector3(200, 1, 200), false);
         Box(Obj("Wall", new Vector3(700, 0, 500)), new Vector3(10, 10, 10), false);
+
+        // The GUI manager starts last, after the stops have shown their objective.
+        IXDEVEL_GUIManager gui = Obj("GUIManager").AddComponent<IXDEVEL_GUIManager>();
+        SetPrivate(gui, "tipsPanel", tips);
+        SetPrivate(gui, "pausePanel", pause);
     }
 
     /// <summary>The scene's sound manager, with its two sources and a clip named after each field.</summary>
