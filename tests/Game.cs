@@ -71,6 +71,13 @@ static class Game
         Play("drive DropPoint", "wait 4");
     }
 
+    /// <summary>Time and sound both run, or both are stopped.</summary>
+    public static void AssertRunning(bool running)
+    {
+        Assert.Equal(running ? 1 : 0, Time.timeScale);
+        Assert.Equal(!running, AudioListener.pause);
+    }
+
     public static bool Active(string name)
     {
         return Host.Find(name) != null;

@@ -56,8 +56,7 @@ public class GameplayTests
 
         Game.Play("press Gameplay okButtonClicked", "press Gameplay okButtonClicked");
 
-        Assert.Equal(1, Time.timeScale);
-        Assert.False(AudioListener.pause);
+        Game.AssertRunning(true);
         Assert.True(Game.Active("GamePlayControls"));
         Assert.False(Game.Active("ObjectiveDialogue"));
         Assert.False(Game.Car.GetComponent<Rigidbody>().isKinematic);
@@ -109,15 +108,13 @@ public class GameplayTests
         Assert.True(Host.Find("Car2").GetComponent<Rigidbody>().isKinematic);
         Assert.False(Game.Active("GamePlayControls"));
         Assert.True(Game.Active("PausePanel"));
-        Assert.Equal(0, Time.timeScale);
-        Assert.True(AudioListener.pause);
+        Game.AssertRunning(false);
 
         Game.Play("press Gameplay ResumeButtonClicked");
         Assert.False(Host.Find("Car2").GetComponent<Rigidbody>().isKinematic);
         Assert.True(Game.Active("GamePlayControls"));
         Assert.False(Game.Active("PausePanel"));
-        Assert.Equal(1, Time.timeScale);
-        Assert.False(AudioListener.pause);
+        Game.AssertRunning(true);
     }
 
     [Fact]
@@ -143,22 +140,18 @@ public class GameplayTests
         PlayerPrefs.SetInt("CurrentLevelNumber", 1);
         Game.Load("IXDEVEL_Gamepaly");
         Game.Play("wait 1");
-        Assert.Equal(0, Time.timeScale);
-        Assert.True(AudioListener.pause);
+        Game.AssertRunning(false);
 
         Game.Play("press GUIManager HideTipsPanel");
         Assert.False(Game.Active("TipsPanel"));
-        Assert.Equal(1, Time.timeScale);
-        Assert.False(AudioListener.pause);
+        Game.AssertRunning(true);
 
         Game.Play("press GUIManager ShowPausePanel");
         Assert.True(Game.Active("PausePanel"));
-        Assert.Equal(0, Time.timeScale);
-        Assert.True(AudioListener.pause);
+        Game.AssertRunning(false);
         Game.Play("press GUIManager HidePausePanel");
         Assert.False(Game.Active("PausePanel"));
-        Assert.Equal(1, Time.timeScale);
-        Assert.False(AudioListener.pause);
+        Game.AssertRunning(true);
     }
 
     [Fact]

@@ -65,14 +65,7 @@ namespace UnityEngine
 
         internal static void RequestLoad(string name)
         {
-            if (Scenes.ContainsKey(name))
-            {
-                pendingScene = name;
-            }
-            else
-            {
-                Print("Scene '" + name + "' couldn't be loaded: the game has no scene of that name");
-            }
+            pendingScene = name;
         }
 
         /// <summary>Runs one frame: Start, physics (while time runs), Update, invokes, coroutines,
