@@ -21,7 +21,7 @@ public class IXDEVEL_Pick_Civilian_Point : MonoBehaviour
 	public GameObject currentVehicle;
 	public GameObject CurrentVehicleSpawnPositionToPickPassenger;
 	private int currentParking;
-	private int randomInt;
+	public int randomInt;
 
 	private int rand;
 	private int currentLevel;

@@ -100,7 +100,7 @@ public class IXDEVEL_StopHandlerScript : MonoBehaviour
                 currentVehicle[currentLevel].SetActive(true);
                 civilionPickupscripts[currentLevel].GetComponent<IXDEVEL_Pick_Civilian_Point>().TurnOnCivilion();
                 civilionPickupscripts[currentLevel].GetComponent<IXDEVEL_Pick_Civilian_Point>().isParkingFill = false;
-                civilionPickupscripts[currentLevel].GetComponent<IXDEVEL_Pick_Civilian_Point>().mt[currentLevel]
+                civilionPickupscripts[currentLevel].GetComponent<IXDEVEL_Pick_Civilian_Point>().mt[civilionPickupscripts[currentLevel].GetComponent<IXDEVEL_Pick_Civilian_Point>().randomInt]
                     .GetComponent<IXDEVEL_MoveTowardsTarget>().Isparked = false;
                 currentVehicle[currentLevel].SetActive(true);
                 civilionDropScripts[currentLevel].GetComponent<IXDEVEL_Drop_paarking>().currentVehicle.SetActive(true);

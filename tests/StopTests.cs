@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -59,6 +60,33 @@ public class StopTests
         Game.Play("wait 0.1");
         Assert.Equal(200 + 250 + 325, PlayerPrefs.GetInt("Cash"));
         Assert.True(Game.Active("LevelCompletePanel"));
+    }
+
+    [Fact]
+    public void EachDirtyLoopsPassengerWaitsForTheMeterThoughItWalkedBefore()
+    {
+        Game.Reset();
+        Game.Level(1);
+        Game.Play("drive DustyPlace", "wait 0.1");
+        Vector3 spawn = Game.Get<IXDEVEL_Pick_Civilian_Point>("PickupPoint").civilianSpawnPoints[PlayerPrefs.GetInt("RandomIntforPickandDrop")].position;
+        GameObject Passenger() => Host.ActiveObjects.Single(o => o.tag.StartsWith("Civilian"));
+        var walked = new HashSet<string>();
+        var pickedAgain = new HashSet<string>();
+
+        // Two different passengers picked again, so one of them is not the level's own index.
+        while (pickedAgain.Count < 2)
+        {
+            walked.Add(Passenger().name);
+            Game.Pickup();
+            Game.Drop();
+            Game.Play("press Gameplay okButtonClicked", "wait 0.5");
+            Assert.True(Game.Active("PickupPoint"));
+            if (walked.Contains(Passenger().name))
+            {
+                Assert.Equal(spawn, Passenger().transform.position);
+                pickedAgain.Add(Passenger().name);
+            }
+        }
     }
 
     [Fact]
