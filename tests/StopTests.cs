@@ -9,6 +9,8 @@ public class StopTests
 {
     static Vector3 ArrowTarget(int level) => Game.Gameplay.arrowDirectionScript[level - 1].lookAtGameObject.position;
 
+    static GameObject Passenger => Host.ActiveObjects.Single(o => o.tag.StartsWith("Civilian"));
+
     [Fact]
     public void StopsComeOneAtATimeWithTheArrowOnThem()
     {
@@ -69,22 +71,21 @@ public class StopTests
         Game.Level(1);
         Game.Play("drive DustyPlace", "wait 0.1");
         Vector3 spawn = Game.Get<IXDEVEL_Pick_Civilian_Point>("PickupPoint").civilianSpawnPoints[PlayerPrefs.GetInt("RandomIntforPickandDrop")].position;
-        GameObject Passenger() => Host.ActiveObjects.Single(o => o.tag.StartsWith("Civilian"));
         var walked = new HashSet<string>();
         var pickedAgain = new HashSet<string>();
 
         // Two different passengers picked again, so one of them is not the level's own index.
         while (pickedAgain.Count < 2)
         {
-            walked.Add(Passenger().name);
+            walked.Add(Passenger.name);
             Game.Pickup();
             Game.Drop();
             Game.Play("press Gameplay okButtonClicked", "wait 0.5");
             Assert.True(Game.Active("PickupPoint"));
-            if (walked.Contains(Passenger().name))
+            if (walked.Contains(Passenger.name))
             {
-                Assert.Equal(spawn, Passenger().transform.position);
-                pickedAgain.Add(Passenger().name);
+                Assert.Equal(spawn, Passenger.transform.position);
+                pickedAgain.Add(Passenger.name);
             }
         }
     }
@@ -133,7 +134,7 @@ public class StopTests
         Game.Play("drive PickupPoint", "wait 1");
         Assert.InRange(Game.Get<Image>("PickupMeter").fillAmount, 0.29f, 0.31f);
         Game.Play("wait 2.5");
-        GameObject passenger = Host.ActiveObjects.Single(o => o.tag.StartsWith("Civilian"));
+        GameObject passenger = Passenger;
         Assert.True(passenger.GetComponent<Animator>().GetBool("Walk"));
         Game.Play("wait 2.5");
 
@@ -148,7 +149,7 @@ public class StopTests
         Game.Reset();
         Game.Level(2);
         Image meter = Game.Get<IXDEVEL_Pick_Civilian_Point>("PickupPoint").parkingImage;
-        GameObject passenger = Host.ActiveObjects.Single(o => o.tag.StartsWith("Civilian"));
+        GameObject passenger = Passenger;
 
         Game.Play("drive PickupPoint", "wait 1", "drive MoveTarget", "wait 0.1");
         Assert.False(meter.gameObject.activeSelf);
