@@ -315,15 +315,15 @@ public class IXDEVEL_Gameplay : MonoBehaviour
     }
 
     /// <summary>
-    /// Reverses ShowPassengers: restores the saved time, re-activates the current level at the
-    /// saved parking index and hides the last level.
+    /// Reverses ShowPassengers: restores the saved time, re-activates the current level at its
+    /// current stop and hides the last level.
     /// </summary>
     IEnumerator HidePassengers()
     {
         currentLevelTime = PlayerPrefs.GetFloat("CurrentTimeLeftInGamePLay");
         timerText.text = currentLevel.ToString("0");
         currentLevel = PlayerPrefs.GetInt("CurrentLevelNumber");
-        currentParkingNo = PlayerPrefs.GetInt("CurrentParkingNumber", 0);
+        currentParkingNo = Levels[currentLevel].GetComponent<IXDEVEL_StopHandlerScript>().currentIndex;
         Debug.Log("Current Level: " + currentLevel);
         Debug.Log("Current Parking: " + currentParkingNo);
         Levels[currentLevel].SetActive(true);
@@ -379,10 +379,10 @@ public class IXDEVEL_Gameplay : MonoBehaviour
         // Undoes any timeScale 0 left from the wash sequence before the stop resumes.
         Time.timeScale = 1;
         currentLevel = PlayerPrefs.GetInt("CurrentLevelNumber");
-        currentParkingNo = PlayerPrefs.GetInt("CurrentParkingNumber", 0);
+        currentParkingNo = Levels[currentLevel].GetComponent<IXDEVEL_StopHandlerScript>().currentIndex;
         Levels[currentLevel].SetActive(true);
 
-        // Resumes the stop sequence at the saved parking index rather than from the start.
+        // Resumes the stop sequence at the level's current stop rather than from the start.
         Levels[currentLevel].GetComponent<IXDEVEL_StopHandlerScript>().currentIndex = currentParkingNo;
         Levels[currentLevel].GetComponent<IXDEVEL_StopHandlerScript>().SequenceViseStops[currentParkingNo]
             .GetComponent<MapMarker>().isActive = true;

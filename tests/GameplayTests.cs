@@ -190,5 +190,12 @@ public class GameplayTests
         Assert.False(Game.Active("PassengersLevel"));
         Assert.InRange(Game.Gameplay.currentLevelTime, saved - 1, saved);
         Assert.True(Game.Get<MapMarker>("PickupPoint").isActive);
+
+        // Back from a first look at the passengers at the drop, the level goes on from the drop.
+        Game.Level(2);
+        Game.Pickup();
+        Game.Play("press Gameplay ChangeGameMode", "wait 0.5", "press Gameplay okButtonClicked", "press Gameplay ChangeGameMode", "wait 0.5");
+        Game.Drop();
+        Assert.True(Game.Active("LevelCompletePanel"));
     }
 }

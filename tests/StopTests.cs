@@ -286,5 +286,14 @@ public class StopTests
 
         Game.Play("press ServiceStation0 NoReactionMethod");
         Assert.True(Game.Active("LevelCompletePanel"));
+
+        // Turned away after a look at the passengers, the level still goes on from its drop.
+        PlayerPrefs.SetInt("Cash", 0);
+        Game.Level(2);
+        Game.Pickup();
+        Game.Play("press Gameplay ChangeGameMode", "wait 0.5", "press Gameplay okButtonClicked", "press Gameplay ChangeGameMode", "wait 0.5");
+        Game.Play("drive ServiceStation0", "wait 0.1", "press Gameplay ActivServiceStation");
+        Game.Drop();
+        Assert.True(Game.Active("LevelCompletePanel"));
     }
 }
