@@ -69,6 +69,8 @@ public class IXDEVEL_Gameplay : MonoBehaviour
         currentLevel = PlayerPrefs.GetInt("CurrentLevelNumber");
         isTimeStarted = false;
         isTimeEnded = false;
+        // Each play starts in the level, so ChangeGameMode's first press shows the passengers.
+        PlayerPrefs.SetInt("TestNo", 0);
         Time.timeScale = 1.0f;
         IXDEVEL_SoundManager.PlaySound(IXDEVEL_SoundManager.NameOfSounds.GamePlay2);
         // Testing mode ignores the saved level and plays the inspector levelNumber instead.

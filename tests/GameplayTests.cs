@@ -191,6 +191,11 @@ public class GameplayTests
         Assert.InRange(Game.Gameplay.currentLevelTime, saved - 1, saved);
         Assert.True(Game.Get<MapMarker>("PickupPoint").isActive);
 
+        // A restart from the passengers starts again in the level, so the next press shows them.
+        Game.Play("press Gameplay ChangeGameMode", "press Gameplay restart", "press Gameplay ChangeGameMode", "wait 0.5");
+        Assert.True(Game.Active("PassengersLevel"));
+        Assert.Equal(600, Game.Gameplay.currentLevelTime, 1);
+
         // Back from a first look at the passengers at the drop, the level goes on from the drop.
         Game.Level(2);
         Game.Pickup();
