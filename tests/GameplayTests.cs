@@ -50,7 +50,7 @@ public class GameplayTests
     public void ObjectiveOkRunsTimeShowsControlsAndStartsTheTimerOnce()
     {
         Game.Reset();
-        PlayerPrefs.SetInt("CurrentLevelNumber", 1);
+        PlayerPrefs.SetInt("CurrentLevelNumber", 2);
         Game.Load("IXDEVEL_Gamepaly");
         Game.Car.GetComponent<Rigidbody>().isKinematic = true;
 
