@@ -71,6 +71,12 @@ static class Game
         Play("drive DropPoint", "wait 4");
     }
 
+    /// <summary>Opens the passengers mode, closes its objective and goes back to the level.</summary>
+    public static void VisitPassengers()
+    {
+        Play("press Gameplay ChangeGameMode", "wait 0.5", "press Gameplay okButtonClicked", "press Gameplay ChangeGameMode", "wait 0.5");
+    }
+
     /// <summary>Time and sound both run, or both are stopped.</summary>
     public static void AssertRunning(bool running)
     {

@@ -199,7 +199,7 @@ public class GameplayTests
         // Back from a first look at the passengers at the drop, the level goes on from the drop.
         Game.Level(2);
         Game.Pickup();
-        Game.Play("press Gameplay ChangeGameMode", "wait 0.5", "press Gameplay okButtonClicked", "press Gameplay ChangeGameMode", "wait 0.5");
+        Game.VisitPassengers();
         Game.Drop();
         Assert.True(Game.Active("LevelCompletePanel"));
     }

@@ -291,7 +291,7 @@ public class StopTests
         PlayerPrefs.SetInt("Cash", 0);
         Game.Level(2);
         Game.Pickup();
-        Game.Play("press Gameplay ChangeGameMode", "wait 0.5", "press Gameplay okButtonClicked", "press Gameplay ChangeGameMode", "wait 0.5");
+        Game.VisitPassengers();
         Game.Play("drive ServiceStation0", "wait 0.1", "press Gameplay ActivServiceStation");
         Game.Drop();
         Assert.True(Game.Active("LevelCompletePanel"));
