@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 6 to 12 and 22: the gameplay scene's level, tutorial, timer, pause and panels.</summary>
+/// <summary>The gameplay scene's level, tutorial, timer, pause and panels.</summary>
 public class GameplayTests
 {
     [Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1 to 5: the main menu and level selection.</summary>
+/// <summary>The main menu and level selection.</summary>
 public class MenuTests
 {
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 23 to 26: sounds, arrows, click to move and the path node.</summary>
+/// <summary>Sounds, arrows, click to move and the path node.</summary>
 public class PartsTests
 {
     [Fact]

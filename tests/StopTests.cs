@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 13 to 21: the stops, the places on the road and the car wash.</summary>
+/// <summary>The stops, the places on the road and the car wash.</summary>
 public class StopTests
 {
     static Vector3 ArrowTarget(int level) => Game.Gameplay.arrowDirectionScript[level - 1].lookAtGameObject.position;
