@@ -145,7 +145,7 @@ public class IXDEVEL_CleanTextures : MonoBehaviour {
 	IEnumerator Wait2Seconds (float waitTime)
 	{
 		yield return new WaitForSeconds (waitTime);
-		vehiclesRenderers [vehicleIndex].GetComponent<MeshRenderer> ().material = cleanMaterials [vehicleIndex];
+		vehiclesRenderers [vehicleIndex].material = cleanMaterials [vehicleIndex];
 		PlayerPrefs.SetInt ("isDirtyTexture", 1);
 	}
 
@@ -180,7 +180,7 @@ public class IXDEVEL_CleanTextures : MonoBehaviour {
 		dummyVehicles [currentLevel].transform.position = dummyVehicleSpawnPositions [dummyVehicleIndex].position;
 		dummyVehicles [currentLevel].transform.eulerAngles = dummyVehicleSpawnPositions [dummyVehicleIndex].eulerAngles;
 
-		MeshRenderer vehicleRenderer = dummyVehiclesRenderers [vehicleIndex].GetComponent<MeshRenderer> ();
+		MeshRenderer vehicleRenderer = dummyVehiclesRenderers [vehicleIndex];
 		vehicleRenderer.material = new Material (vehicleShaders [vehicleIndex]);
 		vehicleRenderer.material.mainTexture = dustyTextures [vehicleIndex];
 
@@ -249,7 +249,7 @@ public class IXDEVEL_CleanTextures : MonoBehaviour {
 			rccVehicles [currentLevel].transform.position = rCCVehicleSpawnPositions [vehicleIndexPosition2].position;
 			rccVehicles [currentLevel].transform.eulerAngles = rCCVehicleSpawnPositions [vehicleIndexPosition2].eulerAngles;
 
-			gamePlayScript.GetComponent<IXDEVEL_Gameplay> ().OutOfTheWashStation ();
+			gamePlayScript.OutOfTheWashStation ();
 
 
 		}
@@ -284,13 +284,13 @@ public class IXDEVEL_CleanTextures : MonoBehaviour {
 	public void YesReactionMethod()
 	{
 		specialPopUpBox.SetActive (false);
-		stopHandlerScripts [currentLevel].GetComponent<IXDEVEL_StopHandlerScript> ().ActivateCurrentStop (0);  //Next Stop
+		stopHandlerScripts [currentLevel].ActivateCurrentStop (0);  //Next Stop
 	}
 
 	public void NoReactionMethod()
 	{
 		specialPopUpBox.SetActive (false);
-		stopHandlerScripts [currentLevel].GetComponent<IXDEVEL_StopHandlerScript> ().showGameOver ();
+		stopHandlerScripts [currentLevel].showGameOver ();
 	}
 
 }

@@ -41,7 +41,7 @@ public class IXDEVEL_DsutyTextures : MonoBehaviour
         {
             StartCoroutine(MakeDirtyTexture(0));
             // The pop-up array is indexed by the same level number.
-            dirtPopUpScript[currentLevel].GetComponent<IXDEVEL_SetPopDirtText>().ShowFloatingText();
+            dirtPopUpScript[currentLevel].ShowFloatingText();
         }
     }
 
@@ -62,7 +62,7 @@ public class IXDEVEL_DsutyTextures : MonoBehaviour
         // Realtime waiting keeps working while Time.timeScale is 0.
         yield return new WaitForSecondsRealtime(waitTime);
         // Replaces the renderer's material instance with the dirty material for this vehicle.
-        vehiclesRenderers[vehicleIndex].GetComponent<MeshRenderer>().material = dirtyMaterials[vehicleIndex];
+        vehiclesRenderers[vehicleIndex].material = dirtyMaterials[vehicleIndex];
         PlayerPrefs.SetInt("isDirtyTexture", 0);
     }
 }

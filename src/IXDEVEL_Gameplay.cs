@@ -159,9 +159,9 @@ public class IXDEVEL_Gameplay : MonoBehaviour
         // map marker point to the first service station.
         if (PlayerPrefs.GetInt("Cash") >= 500 && PlayerPrefs.GetInt("isDirtyTexture", 1) == 0)
         {
-            arrowDirectionScript[currentLevel].GetComponent<IXDEVEL_ArrowDirection>().lookAtGameObject.transform.position =
+            arrowDirectionScript[currentLevel].lookAtGameObject.transform.position =
                 allServiceStations[0].transform.position;
-            arrowDirectionScript[currentLevel].GetComponent<IXDEVEL_ArrowDirection>().lookAtGameObject.transform.eulerAngles
+            arrowDirectionScript[currentLevel].lookAtGameObject.transform.eulerAngles
                 = allServiceStations[0].transform.eulerAngles;
             servstattexGameobject.SetActive(true);
             servStatPrefabForDot.GetComponent<MapMarker>().isActive = true;

@@ -59,12 +59,12 @@ public class IXDEVEL_StopHandlerScript : MonoBehaviour
             if (i == index)
             {
                 SequenceViseStops[i].SetActive(true);
-                arrowDirectionScript[currentLevel].GetComponent<IXDEVEL_ArrowDirection>().lookAtGameObject.transform
+                arrowDirectionScript[currentLevel].lookAtGameObject.transform
                         .position =
                     SequenceViseStops[i]
                         .transform
                         .position;
-                arrowDirectionScript[currentLevel].GetComponent<IXDEVEL_ArrowDirection>().lookAtGameObject.transform
+                arrowDirectionScript[currentLevel].lookAtGameObject.transform
                         .eulerAngles =
                     SequenceViseStops[i]
                         .transform
@@ -101,7 +101,7 @@ public class IXDEVEL_StopHandlerScript : MonoBehaviour
                 civilionPickupscripts[currentLevel].GetComponent<IXDEVEL_Pick_Civilian_Point>().TurnOnCivilion();
                 civilionPickupscripts[currentLevel].GetComponent<IXDEVEL_Pick_Civilian_Point>().isParkingFill = false;
                 civilionPickupscripts[currentLevel].GetComponent<IXDEVEL_Pick_Civilian_Point>().mt[civilionPickupscripts[currentLevel].GetComponent<IXDEVEL_Pick_Civilian_Point>().randomInt]
-                    .GetComponent<IXDEVEL_MoveTowardsTarget>().Isparked = false;
+                    .Isparked = false;
                 currentVehicle[currentLevel].SetActive(true);
                 civilionDropScripts[currentLevel].GetComponent<IXDEVEL_Drop_paarking>().currentVehicle.SetActive(true);
                 civilionDropScripts[currentLevel].GetComponent<IXDEVEL_Drop_paarking>().isParkingFill = false;
