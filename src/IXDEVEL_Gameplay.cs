@@ -284,8 +284,7 @@ public class IXDEVEL_Gameplay : MonoBehaviour
         int seconds = (int) (time % 60);
         int minutes = (int) (time / 60) % 60;
 
-        string time_string = string.Format("{0:00}:{1:00}", minutes, seconds);
-        timerText.text = time_string;
+        timerText.text = string.Format("{0:00}:{1:00}", minutes, seconds);
     }
 
 

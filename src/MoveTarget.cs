@@ -9,10 +9,9 @@ public class MoveTarget : MonoBehaviour
     {
         if (Input.GetMouseButtonDown(0))
         {
-            Vector3 v3MousePos = Input.mousePosition;
             RaycastHit outHit;
             // Only colliders on hitLayers are hit; a click moves this object to the hit point.
-            if (Physics.Raycast(Camera.main.ScreenPointToRay(v3MousePos), out outHit, Mathf.Infinity, (int)hitLayers))
+            if (Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out outHit, Mathf.Infinity, hitLayers))
             {
                 this.transform.position = outHit.point;
             }
