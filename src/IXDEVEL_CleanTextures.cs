@@ -173,12 +173,12 @@ public class IXDEVEL_CleanTextures : MonoBehaviour {
 		dummyVehicles [currentLevel].SetActive (true);
 		rccVehicles [currentLevel].SetActive (false);
 
-		int dummyVehicleIndex = PlayerPrefs.GetInt ("ServiceStationIndex");
+		int serviceStationIndex = PlayerPrefs.GetInt ("ServiceStationIndex");
 
-		print ("service station index" + dummyVehicleIndex);
+		print ("service station index" + serviceStationIndex);
 
-		dummyVehicles [currentLevel].transform.position = dummyVehicleSpawnPositions [dummyVehicleIndex].position;
-		dummyVehicles [currentLevel].transform.eulerAngles = dummyVehicleSpawnPositions [dummyVehicleIndex].eulerAngles;
+		dummyVehicles [currentLevel].transform.position = dummyVehicleSpawnPositions [serviceStationIndex].position;
+		dummyVehicles [currentLevel].transform.eulerAngles = dummyVehicleSpawnPositions [serviceStationIndex].eulerAngles;
 
 		MeshRenderer vehicleRenderer = dummyVehiclesRenderers [vehicleIndex];
 		vehicleRenderer.material = new Material (vehicleShaders [vehicleIndex]);
@@ -245,9 +245,9 @@ public class IXDEVEL_CleanTextures : MonoBehaviour {
 			// The car is then moved to the spawn point at ServiceStationIndex, out of the trigger.
 			billConfiramtionText.text = "你没有足够的现金支付服务! 先赚一些现金.";
 
-			int vehicleIndexPosition2 = PlayerPrefs.GetInt ("ServiceStationIndex");
-			rccVehicles [currentLevel].transform.position = rCCVehicleSpawnPositions [vehicleIndexPosition2].position;
-			rccVehicles [currentLevel].transform.eulerAngles = rCCVehicleSpawnPositions [vehicleIndexPosition2].eulerAngles;
+			int serviceStationIndex = PlayerPrefs.GetInt ("ServiceStationIndex");
+			rccVehicles [currentLevel].transform.position = rCCVehicleSpawnPositions [serviceStationIndex].position;
+			rccVehicles [currentLevel].transform.eulerAngles = rCCVehicleSpawnPositions [serviceStationIndex].eulerAngles;
 
 			gamePlayScript.OutOfTheWashStation ();
 
@@ -272,9 +272,9 @@ public class IXDEVEL_CleanTextures : MonoBehaviour {
 		yield return new WaitForSeconds (25);         //Time Delay for Checkpoint
 		StopServiceAnimation ();
 
-		int vehicleIndexPosition = PlayerPrefs.GetInt ("ServiceStationIndex");
-		rccVehicles [currentLevel].transform.position = rCCVehicleSpawnPositions [vehicleIndexPosition].position;
-		rccVehicles [currentLevel].transform.eulerAngles = rCCVehicleSpawnPositions [vehicleIndexPosition].eulerAngles;
+		int serviceStationIndex = PlayerPrefs.GetInt ("ServiceStationIndex");
+		rccVehicles [currentLevel].transform.position = rCCVehicleSpawnPositions [serviceStationIndex].position;
+		rccVehicles [currentLevel].transform.eulerAngles = rCCVehicleSpawnPositions [serviceStationIndex].eulerAngles;
 
 		// The two buttons on this box call the Yes and No methods below.
 		specialPopUpBox.SetActive (true);

@@ -137,12 +137,12 @@ public class IXDEVEL_StopHandlerScript : MonoBehaviour
             currentCash.text = " 00 $";
         }
 
-        int currentLevellll = PlayerPrefs.GetInt("CurrentLevelNumber", 0);
+        int nextLevel = PlayerPrefs.GetInt("CurrentLevelNumber", 0);
         int totalLevelUnlocked = PlayerPrefs.GetInt("TotalLevelUnlocked", 1);
-        currentLevellll++;
+        nextLevel++;
         // Only advances when completing the highest unlocked level. E.g. level index 2 becomes 3,
         // and with 3 unlocked the count rises to 4.
-        if (totalLevelUnlocked <= currentLevellll && totalLevelUnlocked < 10)
+        if (totalLevelUnlocked <= nextLevel && totalLevelUnlocked < 10)
         {
             totalLevelUnlocked++;
             PlayerPrefs.SetInt("TotalLevelUnlocked", totalLevelUnlocked);
