@@ -142,7 +142,7 @@ public class IXDEVEL_CleanTextures : MonoBehaviour {
 	/// <summary>
 	/// Applies the clean material to the drivable car, not the dummy washed on screen.
 	/// </summary>
-	IEnumerator Wait2Seconds (float waitTime)
+	IEnumerator MakeCleanTexture (float waitTime)
 	{
 		yield return new WaitForSeconds (waitTime);
 		vehiclesRenderers [vehicleIndex].material = cleanMaterials [vehicleIndex];
@@ -199,7 +199,7 @@ public class IXDEVEL_CleanTextures : MonoBehaviour {
 		moveablePart.GetComponent<Animator> ().enabled = true;
 
 		// With a zero wait, the clean material goes on right after the wash starts.
-		StartCoroutine (Wait2Seconds (0));
+		StartCoroutine (MakeCleanTexture (0));
 
 		StartCoroutine (delayInTime ()); 
 

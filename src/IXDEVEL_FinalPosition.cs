@@ -20,7 +20,7 @@ public class IXDEVEL_FinalPosition : MonoBehaviour
     private void OnTriggerStay(Collider other)
     {
         // Runs on every physics step for any collider inside, starting a new coroutine each time.
-        StartCoroutine(Wait2Seconds(0));
+        StartCoroutine(Wait(0));
     }
 
     private void OnTriggerExit(Collider other)
@@ -37,7 +37,7 @@ public class IXDEVEL_FinalPosition : MonoBehaviour
     /// <summary>
     /// Only waits for the given time and does nothing afterwards.
     /// </summary>
-    private IEnumerator Wait2Seconds(float waitTime)
+    private IEnumerator Wait(float waitTime)
     {
         yield return new WaitForSeconds(waitTime);
     }

@@ -31,7 +31,7 @@ public class IXDEVEL_GasRefillingStation : MonoBehaviour
     {
         // Runs on every physics step the trigger is occupied, by any collider, starting a new
         // coroutine each time.
-        StartCoroutine(Wait2Seconds(0f));
+        StartCoroutine(Wait(0f));
     }
 
 
@@ -47,7 +47,7 @@ public class IXDEVEL_GasRefillingStation : MonoBehaviour
     {
     }
 
-    IEnumerator Wait2Seconds(float waitTime)
+    IEnumerator Wait(float waitTime)
     {
         yield return new WaitForSeconds(waitTime);
     }

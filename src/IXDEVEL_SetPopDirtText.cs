@@ -27,10 +27,10 @@ public class IXDEVEL_SetPopDirtText : MonoBehaviour
     {
         // Calling this again while it is shown starts a second timer; the first one to finish
         // hides the text.
-        StartCoroutine(JustWait(5.0f));
+        StartCoroutine(ShowFloatingTextFor(5.0f));
     }
 
-    IEnumerator JustWait(float wait)
+    IEnumerator ShowFloatingTextFor(float wait)
     {
         floatingTextPrefabe.SetActive(true);
         yield return new WaitForSeconds(wait);

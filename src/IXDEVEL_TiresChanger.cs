@@ -55,7 +55,7 @@ public class IXDEVEL_TiresChanger : MonoBehaviour
                     isParkingFill = true;
                     resetParkingImage();
 
-                    StartCoroutine(Wait2Seconds(0f));
+                    StartCoroutine(ShowObjectiveAndSwapObjects(0f));
                 }
             }
         }
@@ -75,7 +75,7 @@ public class IXDEVEL_TiresChanger : MonoBehaviour
         parking.gameObject.SetActive(false);
     }
 
-    IEnumerator Wait2Seconds(float waitTime)
+    IEnumerator ShowObjectiveAndSwapObjects(float waitTime)
     {
         yield return new WaitForSeconds(waitTime);
         objectivePanel.SetActive(true);
