@@ -284,7 +284,7 @@ public class IXDEVEL_CleanTextures : MonoBehaviour {
 	public void YesReactionMethod()
 	{
 		specialPopUpBox.SetActive (false);
-		stopHandlerScripts [currentLevel].ActivateCurrentStop (0);  //Next Stop
+		stopHandlerScripts [currentLevel].ActivateCurrentStop (stopHandlerScripts [currentLevel].currentIndex);  //Next Stop
 	}
 
 	public void NoReactionMethod()

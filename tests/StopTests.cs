@@ -271,6 +271,17 @@ public class StopTests
         Game.Play("press ServiceStation1 YesReactionMethod");
         Assert.False(Game.Active("SpecialPopUp"));
         Assert.True(Game.Active("PickupPoint") && Game.Active("ObjectiveDialogue"));
+
+        // Washed with a passenger aboard, Yes goes on from the drop, which pays on the clean car.
+        Game.Reset();
+        PlayerPrefs.SetInt("Cash", 600);
+        Game.Level(2);
+        Game.Pickup();
+        Game.Play("drive DustyPlace", "wait 0.1", "drive ServiceStation1", "wait 0.1", "press Gameplay ActivServiceStation", "wait 25.2");
+        Game.Play("press ServiceStation1 YesReactionMethod", "press Gameplay okButtonClicked");
+        Game.Drop();
+        Assert.Equal(100 + 250 + 325, PlayerPrefs.GetInt("Cash"));
+        Assert.True(Game.Active("LevelCompletePanel"));
     }
 
     [Fact]
